@@ -1,0 +1,10 @@
+namespace TelroFen.Revit.SmartBrowserDock.UI.Events
+{
+    using TelroFen.Revit.SmartBrowserDock.BusinessLogic.Settings;
+    using Prism.Events;
+
+    /// <summary>
+    /// Carries no data; sent when the active library becomes empty.
+    /// </summary>
+    public class FamiliesLibraryLocationNullChangedEvent : PubSubEvent { }
+}

@@ -1,0 +1,94 @@
+using Autodesk.Revit.DB;
+
+namespace TelroFen.Revit.Extentions.Forms
+{
+    /// <summary>
+    /// Mutable holder that checks no value it is given.
+    /// </summary>
+    public class SelectedElementsInfo
+    {
+        private ElementId _id;
+        private XYZ _insertionPoint;
+        private Element _host;
+
+        private XYZ _facingOrientation;
+        private XYZ _handOrientation;
+        private double _rotation;
+
+        /// <summary>
+        /// This overload leaves FacingOrientation and HandOrientation null and Rotation at 0, so
+        /// check the orientations for null before use.
+        /// </summary>
+        public SelectedElementsInfo(ElementId id, XYZ insertionPoint, Element host)
+        {
+            _id = id;
+            _insertionPoint = insertionPoint;
+            _host = host;
+        }
+
+        /// <summary>
+        /// Arguments run facing, rotation, then hand orientation, so a swapped call still compiles.
+        /// </summary>
+        public SelectedElementsInfo(
+          ElementId id,
+          XYZ insertionPoint,
+          Element host,
+          XYZ facing,
+          double rotation,
+          XYZ handOrientation)
+        {
+            _id = id;
+            _insertionPoint = insertionPoint;
+            _host = host;
+
+            _facingOrientation = facing;
+            _rotation = rotation;
+            _handOrientation = handOrientation;
+        }
+
+        public XYZ HandOrientation
+        {
+            get { return _handOrientation; }
+            set { _handOrientation = value; }
+        }
+
+        public XYZ FacingOrientation
+        {
+            get { return _facingOrientation; }
+            set { _facingOrientation = value; }
+        }
+
+        public double Rotation
+        {
+            get { return _rotation; }
+            set { _rotation = value; }
+        }
+
+        /// <summary>
+        /// Null when no host was stored, and callers must handle that.
+        /// </summary>
+        public Element Host
+        {
+            get
+            {
+                if (_host != null)
+                    return _host;
+                else
+                    return null;
+            }
+            set { _host = value; }
+        }
+
+        public XYZ InsertionPoint
+        {
+            get { return _insertionPoint; }
+            set { _insertionPoint = value; }
+        }
+
+        public ElementId Id
+        {
+            get { return _id; }
+            set { _id = value; }
+        }
+    }
+}
