@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using TelroFen.Common.ValueProviders.Interfaces;
 using TelroFen.ElementUtils;
-using TelroFen.Revit.UnitUtilities;
 
 namespace TelroFen.Common.ValueProviders.Implementations.ElementValues
 {

@@ -1,9 +1,4 @@
-using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.ExtensibleStorage;
-using Autodesk.Revit.DB.Lighting;
-using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.UI;
 
 namespace TelroFen.Geometry
 {

@@ -1,0 +1,8 @@
+namespace TelroFen.Revit.ExcelReader.Utils {
+    /// <summary>
+    /// A read-only argument value.
+    /// </summary>
+    public interface IArgument<T> {
+        T Value { get; }
+    }
+}
