@@ -1,6 +1,8 @@
 // Stand-in for Revit's API (Autodesk.Revit.ApplicationServices): the application's settings
 // that this project's code reads and writes, kept in memory.
 using System.Collections.Generic;
+using System.IO;
+using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.ApplicationServices
 {
@@ -15,5 +17,14 @@ namespace Autodesk.Revit.ApplicationServices
 
     public class Application
     {
+        /// <summary>Opens a family or project file as a document named after the file.</summary>
+        public Document OpenDocumentFile(string fileName)
+        {
+            if (!File.Exists(fileName))
+                throw new FileNotFoundException("The file does not exist.", fileName);
+            var document = new Document { Title = Path.GetFileNameWithoutExtension(fileName) };
+            document.ActiveView = new View(document);
+            return document;
+        }
     }
 }

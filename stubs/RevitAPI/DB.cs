@@ -40,6 +40,42 @@ namespace Autodesk.Revit.DB
 
         public Document() { Create = new Creation.Document(this); }
         public Creation.Document Create { get; }
+        public string Title { get; internal set; } = "Project1";
+        public View ActiveView { get; internal set; }
+
+        /// <summary>Revit's renderer is not rebuilt: the image is a blank placeholder PNG.</summary>
+        public void ExportImage(ImageExportOptions options)
+        {
+            using (var image = new System.Drawing.Bitmap(96, 96))
+                image.Save(System.IO.Path.ChangeExtension(options.FilePath, ".png"), System.Drawing.Imaging.ImageFormat.Png);
+        }
+
+        /// <summary>Revit's renderer is not rebuilt: the DWF file is an empty placeholder.</summary>
+        public bool Export(string folder, string name, ViewSet views, DWFExportOptions options)
+        {
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(folder, name + ".dwf"), new byte[0]);
+            return true;
+        }
+
+        public bool Close(bool saveModified) => true;
+    }
+
+    public enum ImageFileType { PNG }
+
+    public class ImageExportOptions
+    {
+        public string FilePath { get; set; }
+        public ImageFileType HLRandWFViewsFileType { get; set; }
+    }
+
+    public class DWFExportOptions
+    {
+    }
+
+    public class ViewSet
+    {
+        private readonly List<View> _views = new List<View>();
+        public bool Insert(View view) { _views.Add(view); return true; }
     }
 
     public class FilteredElementCollector : IEnumerable<Element>

@@ -1,8 +1,6 @@
 using TelroFen.Repository.Data.Factory.Interfaces;
 using TelroFen.Repository.Repositories.Interfaces;
-using TelroFen.Revit.SmartBrowser;
 using TelroFen.Revit.SmartBrowser.ParameterUtils;
-using TelroFen.Revit.SmartBrowserDock.BusinessLogic.Model.Data;
 using TelroFen.Revit.SmartBrowserDock.BusinessLogic.Settings;
 using TelroFen.Revit.SmartBrowserDock.Common;
 using TelroFen.Revit.SmartBrowserDock.Common.Executer;
@@ -424,10 +422,14 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.ViewModels
 
         private void ExecuteSelectedDirectoryChangedCommand(object obj)
         {
+            ExecuteSelectedStorageChangedCommand(obj);
         }
 
         private void ExecuteSelectedStorageChangedCommand(object obj)
         {
+            if (ActiveLibraryLocation == null || _settings.ActiveLibraryID == ActiveLibraryLocation.ID) return;
+            _settings.ActiveLibraryID = ActiveLibraryLocation.ID;
+            _settingsRepository.Save(_settings);
         }
 
         private void ExecuteCloseCommand(object obj)
