@@ -30,7 +30,63 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string UniqueId { get; }
         public virtual string Name { get; set; } = "";
+        public Category Category { get; set; }
+        public ParameterSet Parameters { get; } = new ParameterSet();
+
+        private readonly Dictionary<Guid, ExtensibleStorage.Entity> _entities = new Dictionary<Guid, ExtensibleStorage.Entity>();
+
+        public void SetEntity(ExtensibleStorage.Entity entity) { _entities[entity.Schema.GUID] = entity; }
+
+        /// <summary>The entity of that schema, or an invalid one when none is set.</summary>
+        public ExtensibleStorage.Entity GetEntity(ExtensibleStorage.Schema schema) =>
+            _entities.TryGetValue(schema.GUID, out var entity) ? entity : new ExtensibleStorage.Entity();
     }
+
+    public class Category
+    {
+        public Category(int id, string name) { Id = new ElementId(id); Name = name; }
+        public ElementId Id { get; }
+        public string Name { get; }
+    }
+
+    public class Definition
+    {
+        internal Definition(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    public class Parameter
+    {
+        private string _value;
+        public Parameter(string name, string value, bool isReadOnly) { Definition = new Definition(name); _value = value; IsReadOnly = isReadOnly; }
+        public Definition Definition { get; }
+        public bool IsReadOnly { get; }
+        public string AsValueString() => _value;
+    }
+
+    public class ParameterSet : IEnumerable<Parameter>
+    {
+        private readonly List<Parameter> _parameters = new List<Parameter>();
+        public bool Insert(Parameter item) { _parameters.Add(item); return true; }
+        public IEnumerator<Parameter> GetEnumerator() => _parameters.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class ProjectInfo : Element
+    {
+        internal ProjectInfo(Document document) : base(document) { }
+    }
+
+    /// <summary>Changes are applied at once; a transaction only has to be started and committed.</summary>
+    public class Transaction : IDisposable
+    {
+        public Transaction(Document document, string name) { }
+        public TransactionStatus Start() => TransactionStatus.Started;
+        public TransactionStatus Commit() => TransactionStatus.Committed;
+        public void Dispose() { }
+    }
+
+    public enum TransactionStatus { Started, Committed }
 
     public class Document
     {
@@ -38,8 +94,9 @@ namespace Autodesk.Revit.DB
         internal List<Element> Elements { get; } = new List<Element>();
         internal int NextId() => ++_lastId;
 
-        public Document() { Create = new Creation.Document(this); }
+        public Document() { Create = new Creation.Document(this); ProjectInformation = new ProjectInfo(this); }
         public Creation.Document Create { get; }
+        public ProjectInfo ProjectInformation { get; }
         public string Title { get; internal set; } = "Project1";
         public View ActiveView { get; internal set; }
 
@@ -128,6 +185,7 @@ namespace Autodesk.Revit.DB
     public class FamilySymbol : Element
     {
         public FamilySymbol(Document document) : base(document) { }
+        public string FamilyName { get; set; } = "";
     }
 
     public class ReferencePlane : Element

@@ -8,12 +8,8 @@ using System.Linq;
 using System.Data;
 using System.Drawing;
 using Ac.Mui;
-using Ac.Gui;
 
 using Ac.Gui.Forms;
-using TelroFen.Utilities.PreinitializedObjects;
-using TelroFen.Utilities.ExceptionUtility;
-using TelroFen.ElementExtentions;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using TelroFen.Revit.Extentions.Utilities;
