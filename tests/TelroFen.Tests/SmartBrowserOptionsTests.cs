@@ -6,7 +6,6 @@ using Prism.Events;
 using TelroFen.Repository.Repositories.Interfaces;
 using TelroFen.Revit.SmartBrowser.ParameterUtils;
 using TelroFen.Revit.SmartBrowserDock.BusinessLogic.Settings;
-using TelroFen.Revit.SmartBrowserDock.DataAccess.Repositories;
 using TelroFen.Revit.SmartBrowserDock.DataAccess.XmlReaders;
 using TelroFen.Revit.SmartBrowserDock.UI.Events;
 using TelroFen.Revit.SmartBrowserDock.UI.Factories;

@@ -1,6 +1,5 @@
 namespace TelroFen.Revit.SmartBrowserDock.UI.Events
 {
-    using TelroFen.Revit.SmartBrowserDock.BusinessLogic.Settings;
     using Prism.Events;
 
     /// <summary>
