@@ -86,6 +86,10 @@ namespace TelroFen.Tests
             Assert.Equal(new[] { "Door_Double", "Door_Single", "Window_Fixed" }, await NextCollection());
             Assert.Equal("Other", vm.Filters.Single().Name);
             Assert.Null(vm.SearchCriteria);
+
+            byKind.Use = false;
+            list.ApplyCommand.Execute(null);
+            Assert.Empty(await NextCollection());
         }
     }
 }

@@ -125,6 +125,9 @@ namespace TelroFen.Tests
             _messenger.Answer = false;
             vm.ReadFamiliesCommand.Execute(null);
             Assert.Equal(2, _messenger.Messages.Count);
+            vm.Settings.ExtraFilesLocation = "";
+            vm.ReadFamiliesCommand.Execute(null);
+            Assert.Equal(_messenger.Messages[1], _messenger.Messages[2]);
             Assert.False(File.Exists(Index));
 
             _messenger.Answer = true;
@@ -193,6 +196,13 @@ namespace TelroFen.Tests
             BrowseSettingsv2 v2 = new DefaultSettingsFactoryv2().Construct();
             Assert.Equal("LibraryNameExample", v2.ActiveLibrary().StorageName);
             Assert.Single(v2.AvailableLibraries);
+
+            string path = Path.Combine(_root, "v2.xml");
+            ApplicationData.SerializeXmlWithPath(v2, path);
+            FamiliesLibraryLocation read = ((BrowseSettingsv2)ApplicationData.DeserializeXmlFromPath(typeof(BrowseSettingsv2), path)).ActiveLibrary();
+            Assert.Equal(v2.ActiveLibrary().StorageLocation, read.StorageLocation);
+            Assert.Equal(v2.ActiveLibrary().FamiliesLocations, read.FamiliesLocations);
+            Assert.Equal(v2.ActiveLibrary().ExtraFilesLocation, read.ExtraFilesLocation);
         }
     }
 }

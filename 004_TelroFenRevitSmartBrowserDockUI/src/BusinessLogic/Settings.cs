@@ -39,6 +39,9 @@ namespace TelroFen.Revit.SmartBrowserDock.BusinessLogic.Settings
     /// </summary>
     public class FamiliesLibraryLocation
     {
+        /// <summary>For XML reading: ID and StorageLocation then come from the file.</summary>
+        public FamiliesLibraryLocation() { }
+
         public FamiliesLibraryLocation(string indexPath)
         {
             ID = Guid.NewGuid().ToString();

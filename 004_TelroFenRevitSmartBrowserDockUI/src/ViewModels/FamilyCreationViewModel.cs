@@ -101,7 +101,7 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.ViewModels
             bool canRead = true;
             // A missing extras folder does not block the scan; it only asks the user, and a "No"
             // answer cancels the whole read.
-            if (!new DirectoryInfo(Settings.ExtraFilesLocation).Exists)
+            if (!Directory.Exists(Settings.ExtraFilesLocation))
             {
                 canRead = _messageService.ShowYesNoMessage(
                         $"Family thumbnails and 3D DWF files will not be created,\n" +

@@ -474,9 +474,8 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.ViewModels
                 return;
             }
 
-            DirectoryInfo externalFilesDI = new DirectoryInfo(ParentWindow.ExternalFilesControl.comboBoxExternalFilesLocation.Text);
             bool creationAllowed = true;
-            if (!externalFilesDI.Exists)
+            if (!Directory.Exists(ParentWindow.ExternalFilesControl.comboBoxExternalFilesLocation.Text))
             {
                 // A missing output folder does not stop reading. The user only chooses whether to
                 // go on without thumbnails and 3D DWF files.

@@ -38,9 +38,9 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.Views
             InitializeComponent();
             viewModel.ParentWindow = this;
             ViewBinding.Bind(this, viewModel);
-            LibraryStorageLocationControl.comboBoxLibraryStorageLocation.SelectionChanged +=
+            LibraryStorageLocationControl.comboBoxLibraryStorageLocation.DropDownClosed +=
                 (s, e) => viewModel.SelectedDirectoryChangedCommand.Execute(((ComboBox)s).SelectedItem);
-            LibraryStorageLocationControl.comboboxStorageName.SelectionChanged +=
+            LibraryStorageLocationControl.comboboxStorageName.DropDownClosed +=
                 (s, e) => viewModel.SelectedStorageChangedCommand.Execute(((ComboBox)s).SelectedItem);
         }
     }

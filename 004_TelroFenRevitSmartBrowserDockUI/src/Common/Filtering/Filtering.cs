@@ -88,10 +88,10 @@ namespace TelroFen.Revit.SmartBrowserDock.Common.DataStructures.Filtering.Collec
             _filters = factories.Select(f => f.Create(_items)).Where(t => t != null).ToList();
         }
 
-        /// <summary>The items that pass every filter of the path.</summary>
+        /// <summary>The items that pass every filter of the path; an empty path passes none.</summary>
         public IEnumerable<T> GetFiltered(IEnumerable<ITreeFilter<T>> path)
         {
-            return _items.Where(item => path.All(f => f.IsMatch(item))).ToList();
+            return path.Any() ? _items.Where(item => path.All(f => f.IsMatch(item))).ToList() : new List<T>();
         }
 
         public IEnumerator<FilterTree<T>> GetEnumerator() => _filters.GetEnumerator();
