@@ -31,7 +31,7 @@ namespace TelroFen.Tests
             for (int i = 1; i <= 3; i++)
             {
                 var element = new Element(_doc) { Name = "Space " + i };
-                element.Parameters.Insert(new Parameter("Mark", "S" + i, false));
+                element.Parameters.Insert(new Parameter("Mark", "S" + (4 - i), false));
                 element.Parameters.Insert(new Parameter("Area", (10 * i) + " m²", true));
                 _elements.Add(new ElementInfoCS(element));
             }
@@ -51,7 +51,7 @@ namespace TelroFen.Tests
         };
 
         /// <summary>Opens the dialog on the elements; once shown, act runs with its grid.</summary>
-        private DialogResult Open(MODIFY2_Mapping dialog, Action<DataGridView> act, List<ElementInfoCS> elements = null)
+        private DialogResult Open(MODIFY2_Mapping dialog, Action<DataGridView> act, List<ElementInfoCS> elements = null, HashSet<ElementInfoCS> selected = null)
         {
             Exception failure = null;
             dialog.Shown += (s, e) => dialog.BeginInvoke(new Action(() =>
@@ -61,7 +61,7 @@ namespace TelroFen.Tests
             }));
             DialogResult result;
             using (dialog)
-                result = dialog.ShowDialog2(_uiApp, new List<Document> { _doc }, elements ?? _elements, new HashSet<ElementInfoCS>(), "mapping.xml");
+                result = dialog.ShowDialog2(_uiApp, new List<Document> { _doc }, elements ?? _elements, selected ?? new HashSet<ElementInfoCS>(), "mapping.xml");
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();
             return result;
@@ -87,18 +87,24 @@ namespace TelroFen.Tests
             typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", hidden).Invoke(comboBox, new object[] { EventArgs.Empty });
         }
 
+        /// <summary>Clicks the column's header, as a user does to sort by it.</summary>
+        private static void ClickHeader(DataGridView grid, string column) =>
+            typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
+                new object[] { new DataGridViewCellMouseEventArgs(grid.Columns[column].Index, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+
         [Fact]
         public void Picks_are_stored_on_OK_and_shown_again_when_reopened()
         {
             DialogResult result = Open(NewDialog(), grid =>
             {
+                Assert.Equal(new[] { 1 }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Selected).Select(r => r.Index));
                 Assert.Equal(3, grid.Rows.Count);
                 var combo = Assert.IsType<DataGridViewComboBoxCell>(Cell(grid, 0, "Radiator"));
                 Assert.Equal(new[] { "Radiator: 600", "Radiator: 900" }, combo.Items.Cast<MappingElementInfo>().Select(t => t.FamilyAndType));
                 Pick(grid, 0, 1);
                 Cell(grid, 2, "Radiator").Value = _targets[0];
                 ((MODIFY2_Mapping)grid.FindForm()).buttonOK.PerformClick();
-            });
+            }, selected: new HashSet<ElementInfoCS> { _elements[1] });
 
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(new Dictionary<string, string> { { "Space 1", "Radiator: 900@Radiator" }, { "Space 3", "Radiator: 600@Radiator" } }, Stored());
@@ -108,8 +114,13 @@ namespace TelroFen.Tests
                 Assert.Equal("Radiator: 900", Cell(grid, 0, "Radiator").FormattedValue);
                 Assert.Equal("", Cell(grid, 1, "Radiator").FormattedValue ?? "");
                 Assert.Equal("Radiator: 600", Cell(grid, 2, "Radiator").FormattedValue);
-                ((MODIFY2_Mapping)grid.FindForm()).buttonCancel.PerformClick();
+
+                ClickHeader(grid, "Mark");
+                Assert.Equal("Radiator: 600", Assert.IsType<DataGridViewComboBoxCell>(Cell(grid, 0, "Radiator")).FormattedValue);
+                Pick(grid, 1, 0);
+                ((MODIFY2_Mapping)grid.FindForm()).buttonOK.PerformClick();
             });
+            Assert.Equal(new Dictionary<string, string> { { "Space 1", "Radiator: 900@Radiator" }, { "Space 2", "Radiator: 600@Radiator" }, { "Space 3", "Radiator: 600@Radiator" } }, Stored());
         }
 
         [Fact]

@@ -104,6 +104,9 @@ namespace TelroFen.Revit.Extentions.Common.Controls
             bidBrowser.dataGridView.CellFormatting += (s, e) => CellFormatting?.Invoke(s, e);
             bidBrowser.dataGridView.CellBeginEdit += (s, e) => CellBeginEdit?.Invoke(s, e);
             bidBrowser.dataGridView.DataBindingComplete += (s, e) => ShowRows();
+            // The grid binds again when its window is made and then moves its current cell, which
+            // clears the selection, so the rows are selected again once the browser is loaded.
+            Load += (s, e) => ShowRows();
         }
 
         public UIApplication UiApp { get; private set; }

@@ -257,6 +257,7 @@ public DialogResult ShowDialog2(Autodesk.Revit.UI.UIApplication uiApp,
             elementBrowser.bidBrowser.dataGridView.CellClick += dataGridView_CellClick;
             elementBrowser.bidBrowser.dataGridView.CurrentCellDirtyStateChanged += dataGridView_CurrentCellDirtyStateChanged;
             elementBrowser.bidBrowser.dataGridView.DataBindingComplete += dataGridView_DataBindingComplete;
+            elementBrowser.bidBrowser.dataGridView.Sorted += dataGridView_Sorted;
 #endregion
 
 
