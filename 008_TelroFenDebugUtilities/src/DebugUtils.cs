@@ -19,8 +19,8 @@ namespace TelroFen.DebugUtilities
         public static void WriteLine(Exception exception) { }
         /// <summary>
         /// Returns this process's private memory in bytes, read from a fresh Process object on
-        /// every call.
+        /// every call, which is disposed once read.
         /// </summary>
-        public static long GetCurrentProcessPrivateMemorySize64() { return System.Diagnostics.Process.GetCurrentProcess().PrivateMemorySize64; }
+        public static long GetCurrentProcessPrivateMemorySize64() { using (var process = System.Diagnostics.Process.GetCurrentProcess()) return process.PrivateMemorySize64; }
     }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Prism.Events;
+using TelroFen.Repository.Repositories.Interfaces;
 using TelroFen.Revit.SmartBrowserDock.BusinessLogic.Model.Data;
 using TelroFen.Revit.SmartBrowserDock.Common.DataStructures;
 using TelroFen.Revit.SmartBrowserDock.Common.DataStructures.Filtering.Trees;
@@ -34,6 +36,16 @@ namespace TelroFen.Tests
                 }
                 return root;
             }
+        }
+
+        /// <summary>Families whose reading, once begun, waits until Gate is set.</summary>
+        private class GatedRepository : IRepositoryWithMaybe<FamilyModel>
+        {
+            public readonly ManualResetEvent Entered = new ManualResetEvent(false), Gate = new ManualResetEvent(false);
+            private readonly FamilyModel[] _families;
+            public GatedRepository(params FamilyModel[] families) { _families = families; }
+            public IList<FamilyModel> Get() { Entered.Set(); Gate.WaitOne(); return _families; }
+            public void Save(FamilyModel item) { }
         }
 
         private readonly EventAggregator _events = new EventAggregator();
@@ -86,6 +98,18 @@ namespace TelroFen.Tests
             Assert.Equal(new[] { "Door_Double", "Door_Single", "Window_Fixed" }, await NextCollection());
             Assert.Equal("Other", vm.Filters.Single().Name);
             Assert.Null(vm.SearchCriteria);
+
+            // The first of two quick repositories ends loading while the second still loads: only
+            // the second's families are shown.
+            GatedRepository first = new GatedRepository(Family("Lamp_Wall")), second = new GatedRepository(Family("Roof_Flat"));
+            _events.GetEvent<FamilyRepositoryChangedEvent>().Publish(first);
+            Assert.True(first.Entered.WaitOne(10000));
+            _events.GetEvent<FamilyRepositoryChangedEvent>().Publish(second);
+            Assert.True(second.Entered.WaitOne(10000));
+            first.Gate.Set();
+            await Task.Delay(300);
+            second.Gate.Set();
+            Assert.Equal(new[] { "Roof_Flat" }, await NextCollection());
 
             byKind.Use = false;
             list.ApplyCommand.Execute(null);

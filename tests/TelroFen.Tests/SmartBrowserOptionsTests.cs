@@ -156,6 +156,9 @@ namespace TelroFen.Tests
             vm.SynchronizeCommand.Execute(null);
             Assert.False(File.Exists(backup));
             Assert.True(File.Exists(door));
+
+            // With no settings stored there is nothing to synchronise.
+            Assert.False(new SynchronizationViewModel(_events, new MemoryRepository<BrowseSettings>(), new FamilyReaderForSyncFactory(), new InlineExecutor()).SynchronizeCommand.CanExecute(null));
         }
 
         [Fact]

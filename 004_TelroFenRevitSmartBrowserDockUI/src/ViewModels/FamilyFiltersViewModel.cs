@@ -149,17 +149,22 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.ViewModels
             // unsearched.
             this.ResetSearch();
             // A fresh collection is assigned before the await, so readers on the UI thread see an
-            // empty set while loading runs.
+            // empty set while loading runs; the worker fills a collection of its own.
             _filteredModels = new FilterableCollection<FamilyModel>();
+            FilterableCollection<FamilyModel> shown = _filteredModels, loaded = new FilterableCollection<FamilyModel>();
             _eventAggregator.GetEvent<FamilyLoadingStartedEvent>().Publish();
 
             // Filtering runs off the UI thread; everything after the await continues on the
             // captured UI context and may update bound properties.
             await Task.Run(() =>
             {
-                _filteredModels.Filter(LoadFamilies(), filterFactories);
+                loaded.Filter(LoadFamilies(), filterFactories);
             });
 
+            // A later load has started meanwhile, and it shows its own result.
+            if (_filteredModels != shown)
+                return;
+            _filteredModels = loaded;
             _eventAggregator.GetEvent<FamilyLoadingFinishedEvent>().Publish();
             this.Filters = this.SearchTree(_filteredModels, _searcher);
             // Takes the first top-level filter as the default selection, and publishes an empty

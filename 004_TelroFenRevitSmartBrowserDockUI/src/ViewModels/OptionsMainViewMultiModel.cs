@@ -248,7 +248,7 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.ViewModels
             BrowseCommandReadFamilies = new RelayCommand(ExecuteBrowseCommandReadFamilies);
             ReadFamiliesCommand = new RelayCommand(ExecuteReadFamilies, CanExecuteReadFamilies);
             BrowseExtraFilesLocationCommand = new RelayCommand(ExecuteBrowseExtraFilesLocationCommand);
-            SynchronizeCommand = new RelayCommand(ExecuteSynchronizeCommand);
+            SynchronizeCommand = new RelayCommand(ExecuteSynchronizeCommand, obj => ActiveLibraryLocation != null);
 
             SelectedDirectoryChangedCommand = new RelayCommand(param => ExecuteSelectedDirectoryChangedCommand(param));
             SelectedStorageChangedCommand = new RelayCommand(param => ExecuteSelectedStorageChangedCommand(param));
@@ -607,6 +607,7 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.ViewModels
             MakeBackupCommand.OnCanExecuteChanged();
             DeleteCommand.OnCanExecuteChanged();
             ShowEditDescriptionCommand.OnCanExecuteChanged();
+            SynchronizeCommand.OnCanExecuteChanged();
         }
 
         private bool StorageFileExists()

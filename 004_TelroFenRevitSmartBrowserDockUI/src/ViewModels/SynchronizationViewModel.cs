@@ -88,13 +88,12 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.ViewModels
 
         private void InitializeCommands()
         {
-            SynchronizeCommand = new RelayCommand(ExecuteSynchronizeCommand);
+            SynchronizeCommand = new RelayCommand(ExecuteSynchronizeCommand, obj => Settings != null);
         }
 
         private void LoadBrowseSettings()
         {
-            // Null when no settings are stored, and ExecuteSynchronizeCommand would then fail on
-            // Settings.Model.
+            // Null when no settings are stored, and SynchronizeCommand then cannot run.
             Settings = _settingsRepository.Get().Select(s => new BrowseSettingsWrapper(s)).FirstOrDefault();
         }
     }

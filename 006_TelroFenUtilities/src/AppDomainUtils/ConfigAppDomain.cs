@@ -195,9 +195,8 @@ namespace TelroFen.Utilities.AppDomainUtils
             try
             {
                 string url = GetHelpUrl();
-                // GetHelpUrl defaults to an empty string, so an empty URL passes this null check
-                // and is still passed to OpenLink.
-                if (url != null)
+                // GetHelpUrl defaults to an empty string, so a missing URL is skipped here.
+                if (!string.IsNullOrEmpty(url))
                 {
                     HttpLinkLauncher.OpenLink(url);
                 }

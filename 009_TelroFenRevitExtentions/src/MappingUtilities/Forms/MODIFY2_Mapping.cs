@@ -391,7 +391,9 @@ public DialogResult ShowDialog2(Autodesk.Revit.UI.UIApplication uiApp,
                         // The drop-down width is measured once per column from the widest
                         // FamilyAndType text and shared by every row's cell, so long target names
                         // are not clipped in the open list.
-                        int dropdownWidth = GuiControlUtils.GetBiggestWidthFromList(mCN.ElementsForColumn.Select(x => x.FamilyAndType).ToList(), dgv.CreateGraphics(), dgv.Font);
+                        int dropdownWidth;
+                        using (System.Drawing.Graphics graphics = dgv.CreateGraphics())
+                            dropdownWidth = GuiControlUtils.GetBiggestWidthFromList(mCN.ElementsForColumn.Select(x => x.FamilyAndType).ToList(), graphics, dgv.Font);
 
                         foreach (DataGridViewRow dRow in dgv.Rows)
                         {
@@ -819,8 +821,10 @@ public DialogResult ShowDialog2(Autodesk.Revit.UI.UIApplication uiApp,
                     this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                // Nothing was stored; the user is told why before the dialog reports Cancel.
+                MessageBox.Show(this, ex.Message, this.Text);
                 this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             }
             this.Close();
@@ -869,10 +873,12 @@ public DialogResult ShowDialog2(Autodesk.Revit.UI.UIApplication uiApp,
         /// </summary>
         void SaveFormLocation()
         {
-            locationX = this.Location.X;
-            locationY = this.Location.Y;
-            height = this.Height;
-            width = this.Width;
+            // A form minimised by Adjust View keeps its placement in RestoreBounds.
+            System.Drawing.Rectangle bounds = this.WindowState == FormWindowState.Minimized ? this.RestoreBounds : this.Bounds;
+            locationX = bounds.X;
+            locationY = bounds.Y;
+            height = bounds.Height;
+            width = bounds.Width;
 
             try
             {
