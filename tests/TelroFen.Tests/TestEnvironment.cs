@@ -16,12 +16,11 @@ namespace TelroFen.Tests
     /// </summary>
     internal static class TestEnvironment
     {
-        public static string Root { get; private set; }
+        public static string Root { get; } = Path.Combine(Path.GetTempPath(), "TelroFen.Tests." + Guid.NewGuid().ToString("N"));
 
         [ModuleInitializer]
         internal static void Init()
         {
-            Root = Path.Combine(Path.GetTempPath(), "TelroFen.Tests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Root);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
