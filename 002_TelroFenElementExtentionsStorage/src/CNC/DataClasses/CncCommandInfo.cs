@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 
 namespace TelroFen.ElementExtentions.StorageClasses.CNC.DataClasses
 {
@@ -44,31 +45,36 @@ namespace TelroFen.ElementExtentions.StorageClasses.CNC.DataClasses
         public CncCommand
             Command {
             get { return command; }
-            set { command = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Command))); }
+            set { command = value; OnPropertyChanged(); }
         }
 
         public string CommandCode {
             get { return commandCode; }
-            set { commandCode = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CommandCode))); }
+            set { commandCode = value; OnPropertyChanged(); }
         }
 
         public double DimensionFromStartEnd {
             get { return dimensionFromStartEnd; }
-            set { dimensionFromStartEnd = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(DimensionFromStartEnd))); }
+            set { dimensionFromStartEnd = value; OnPropertyChanged(); }
         }
 
         public double CommandTolerance {
             get { return commandTolerance; }
-            set { commandTolerance = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CommandTolerance))); }
+            set { commandTolerance = value; OnPropertyChanged(); }
         }
 
         public double CommandLength {
             get { return commandLength; }
-            set { commandLength = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CommandLength))); }
+            set { commandLength = value; OnPropertyChanged(); }
         }
 
         #endregion
 
         public event PropertyChangedEventHandler PropertyChanged;
+
+        private void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 }
