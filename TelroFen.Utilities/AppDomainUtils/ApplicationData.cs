@@ -53,11 +53,9 @@ namespace TelroFen.Utilities.AppDomainUtils
         public static string GetApplicationDataAndToolFolder()
         {
             string applicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-            string ProductA41 = Properties.Resources.ApplicationData_ProductA41;
-            string SubProductA41 = Properties.Resources.ApplicationData_SubProductA41;
 
-            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", ProductA41);
-            string subProductA41 = ConfigAppDomain.GetValue("ApplicationData_SubProductA41", SubProductA41);
+            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", Properties.Resources.ApplicationData_ProductA41);
+            string subProductA41 = ConfigAppDomain.GetValue("ApplicationData_SubProductA41", Properties.Resources.ApplicationData_SubProductA41);
             subProductA41 = ConfigAppDomain.GetValue("ApplicationData_SubProductA41_HACK", subProductA41);
 
             string folder = Path.Combine(productA41, subProductA41);
@@ -86,13 +84,10 @@ namespace TelroFen.Utilities.AppDomainUtils
         public static string GetApplicationDataAndToolFolder(string toolName)
         {
             string applicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-            string ProductA41 = Properties.Resources.ApplicationData_ProductA41;
-            string SubProductA41 = Properties.Resources.ApplicationData_SubProductA41;
 
-            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", ProductA41);
-            string subProductA41 = toolName;
+            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", Properties.Resources.ApplicationData_ProductA41);
 
-            string folder = Path.Combine(productA41, subProductA41);
+            string folder = Path.Combine(productA41, toolName);
             return Path.Combine(applicationData, folder);
         }
         /// <summary>
@@ -106,8 +101,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         public static string GetApplicationData()
         {
             string applicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-            string ProductA41 = Properties.Resources.ApplicationData_ProductA41;
-            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", ProductA41);
+            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", Properties.Resources.ApplicationData_ProductA41);
             return Path.Combine(applicationData, productA41);
         }
 
@@ -121,11 +115,8 @@ namespace TelroFen.Utilities.AppDomainUtils
 
             string applicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 
-            string ProductA41 = Properties.Resources.ApplicationData_ProductA41;
-            string SubProductA41 = Properties.Resources.ApplicationData_SubProductA41;
-
-            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", ProductA41);
-            string subProductA41 = ConfigAppDomain.GetValue("ApplicationData_SubProductA41", SubProductA41);
+            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", Properties.Resources.ApplicationData_ProductA41);
+            string subProductA41 = ConfigAppDomain.GetValue("ApplicationData_SubProductA41", Properties.Resources.ApplicationData_SubProductA41);
             subProductA41 = ConfigAppDomain.GetValue("ApplicationData_SubProductA41_HACK", subProductA41);
 
             string folder = Path.Combine(productA41, subProductA41);
@@ -282,8 +273,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         }
         public static string GetToolNameFolder()
         {
-            string ProductA41 = Properties.Resources.ApplicationData_ProductA41;
-            return ConfigAppDomain.GetValue("ApplicationData_ProductA41", ProductA41);
+            return ConfigAppDomain.GetValue("ApplicationData_ProductA41", Properties.Resources.ApplicationData_ProductA41);
         }
         /// <summary>
         /// Creates each backslash-separated level of FolderName below Folder. fileExistsAction is
@@ -315,8 +305,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         {
             string applicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 
-            string ProductA41 = Properties.Resources.ApplicationData_ProductA41;
-            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", ProductA41); 
+            string productA41 = ConfigAppDomain.GetValue("ApplicationData_ProductA41", Properties.Resources.ApplicationData_ProductA41); 
 
             string folder = Path.Combine(applicationData, productA41);
 
@@ -429,8 +418,7 @@ namespace TelroFen.Utilities.AppDomainUtils
             string fileName = GetFileName(sFileName, false);
             if (File.Exists(fileName))
             {
-                object obj = TelroFen.Utilities.SerializationUtils.Serializer.DeserializeXml(oSerializationClass, fileName, false, false);
-                return obj;
+                return TelroFen.Utilities.SerializationUtils.Serializer.DeserializeXml(oSerializationClass, fileName, false, false);
             }
             return null;
         }
@@ -440,8 +428,7 @@ namespace TelroFen.Utilities.AppDomainUtils
             string fileName = GetFullPath(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), folder),sFileName, ApplicationData.FileExistsAction.None);
             if (File.Exists(fileName))
             {
-                object obj = TelroFen.Utilities.SerializationUtils.Serializer.DeserializeXml(oSerializationClass, fileName, false, false);
-                return obj;
+                return TelroFen.Utilities.SerializationUtils.Serializer.DeserializeXml(oSerializationClass, fileName, false, false);
             }
             return null;
         }
@@ -449,8 +436,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         public static string GetFilePath(string sFileName,string productFolder, string subProductFolder)
         {
             string folder = Path.Combine(productFolder, subProductFolder);
-            string fileName = GetFullPath(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), folder), sFileName, ApplicationData.FileExistsAction.None);
-            return fileName;
+            return GetFullPath(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), folder), sFileName, ApplicationData.FileExistsAction.None);
         }
          
 
@@ -615,8 +601,7 @@ namespace TelroFen.Utilities.AppDomainUtils
                 string fileName = GetFileName(sFileName, false);
                 if (File.Exists(fileName))
                 {
-                    object obj = TelroFen.Utilities.SerializationUtils.Serializer.DeserializeXml(oSerializationClass, fileName, false, false);
-                    return obj;
+                    return TelroFen.Utilities.SerializationUtils.Serializer.DeserializeXml(oSerializationClass, fileName, false, false);
                 }
                 return null;
 
@@ -632,8 +617,7 @@ namespace TelroFen.Utilities.AppDomainUtils
 
             if (File.Exists(fullPath))
             {
-                object obj = TelroFen.Utilities.SerializationUtils.Serializer.DeserializeXml(oSerializationClass, fullPath, false, useCanDeserializeToCheck);
-                return obj;
+                return TelroFen.Utilities.SerializationUtils.Serializer.DeserializeXml(oSerializationClass, fullPath, false, useCanDeserializeToCheck);
             }
             return null;
         }

@@ -16,7 +16,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         public static string SmartDockVendorDomainKey = "SmartDockVendorDomainValue";
         public static string GetComponentLibaryPathToMetricOrImperial()
         {
-            return GetValue("PelreLiaRevitBidExtentionsA41.LibraryPathFull", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsA41.LibraryPathFull", "");
         }
         /// <summary>
         /// Set Path to Revit Component Library
@@ -37,7 +37,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         /// </summary>
         public static string GetComponentLibaryPath()
         {
-            return GetValue("PelreLiaRevitBidExtentionsA41.LibraryPath", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsA41.LibraryPath", "");
         }
 
 
@@ -57,7 +57,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         {
             try
             {
-                return GetValue("TelroFen.Domain.LibraryPath", "").ToString();
+                return GetValue("TelroFen.Domain.LibraryPath", "");
             }
             catch
             {
@@ -69,7 +69,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         {
             try
             {
-                return GetValue("Ac.Domain.DataFolderPath", "").ToString();
+                return GetValue("Ac.Domain.DataFolderPath", "");
             }
             catch
             {
@@ -101,10 +101,10 @@ namespace TelroFen.Utilities.AppDomainUtils
             {
                 // Any stored object is returned as its ToString() text. A missing key or an
                 // exception gives defaulValue.
-                object Temp = AppDomain.CurrentDomain.GetData(code);
-                if (Temp != null)
+                object value = AppDomain.CurrentDomain.GetData(code);
+                if (value != null)
                 {
-                    return Temp.ToString();
+                    return value.ToString();
                 }
                 return defaulValue;
             }
@@ -151,7 +151,7 @@ namespace TelroFen.Utilities.AppDomainUtils
         }
         public static string GetComponentDisplayName()
         {
-            return GetValue("PelreLiaRevitBidExtentionsA41.ComponentDisplayName", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsA41.ComponentDisplayName", "");
         }
 
         public static void SetActiveFunction(string value)
@@ -160,12 +160,12 @@ namespace TelroFen.Utilities.AppDomainUtils
         }
         public static string GetActiveFunction()
         {
-            return GetValue("PelreLiaRevitBidExtentionsA41.ActiveFunction", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsA41.ActiveFunction", "");
         }
 
         public static string GetComponentName()
         {
-            return GetValue("PelreLiaRevitBidExtentionsA41.ComponentName", "tools4revit").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsA41.ComponentName", "tools4revit");
         }
 
         public static void SetDisplayVersion(string displayVersion)
@@ -175,7 +175,7 @@ namespace TelroFen.Utilities.AppDomainUtils
 
         public static string GetDisplayVersion()
         {
-            return GetValue("PelreLiaRevitBidExtentionsA41.DisplayVersion", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsA41.DisplayVersion", "");
         }
         public static void SetComponentProgramDataForlder(string programDataForlder)
         {
@@ -185,7 +185,7 @@ namespace TelroFen.Utilities.AppDomainUtils
 
         public static string GetComponentProgramDataForlder()
         {
-            return GetValue("PelreLiaRevitBidExtentionsA41.ProgramDataForlder", "").ToString();
+            return GetValue("PelreLiaRevitBidExtentionsA41.ProgramDataForlder", "");
         }
         /// <summary>
         /// Shows Website with help for opened component.
@@ -249,12 +249,12 @@ namespace TelroFen.Utilities.AppDomainUtils
         {
             try
             {
-                Parameter getAppGuidParameter = component.Parameters.Find(x => x.Key == "AppGuid");
-                if (getAppGuidParameter != null)
+                Parameter appGuidParameter = component.Parameters.Find(x => x.Key == "AppGuid");
+                if (appGuidParameter != null)
                 {
-                    if (!String.IsNullOrWhiteSpace(getAppGuidParameter.Value))
+                    if (!String.IsNullOrWhiteSpace(appGuidParameter.Value))
                     {
-                        string helpUrl = GetValue(getAppGuidParameter.Value + "HelpUrl", "");
+                        string helpUrl = GetValue(appGuidParameter.Value + "HelpUrl", "");
                         if (!String.IsNullOrWhiteSpace(helpUrl))
                             return helpUrl;
 
