@@ -69,13 +69,7 @@ namespace TelroFen.Revit.Extentions.Forms
         /// </summary>
         public Element Host
         {
-            get
-            {
-                if (_host != null)
-                    return _host;
-                else
-                    return null;
-            }
+            get { return _host; }
             set { _host = value; }
         }
 

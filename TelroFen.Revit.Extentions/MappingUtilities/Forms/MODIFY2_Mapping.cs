@@ -177,12 +177,7 @@ public DialogResult ShowDialog2(Autodesk.Revit.UI.UIApplication uiApp,
             {
                 elementBrowser.controler = FormController;
 
-                ElementInfoControlerModify2 currentController = elementBrowser.controler as ElementInfoControlerModify2;
-
-                if (currentController != null)
-                {
-                    currentController.Init(@"grouping_" + categorySelectedParametersXmlFile, categorySelectedParametersXmlFile);
-                }
+                FormController.Init(@"grouping_" + categorySelectedParametersXmlFile, categorySelectedParametersXmlFile);
             }
             #endregion
 
@@ -219,9 +214,7 @@ public DialogResult ShowDialog2(Autodesk.Revit.UI.UIApplication uiApp,
                 Ac.Gui.Forms.Progress.Hide();
                 }
 
-            // The controller was set on the browser above, so this cast only fails when
-            // FormController is not an IModifyElementsController2.
-            controller = elementBrowser.controler as IModifyElementsController2;
+            controller = elementBrowser.controler;
 
             if (controller != null)
             {
@@ -807,7 +800,7 @@ public DialogResult ShowDialog2(Autodesk.Revit.UI.UIApplication uiApp,
                     MappingUtilities.Persistance.MappingInfo currentMappingInfoToSet = new MappingUtilities.Persistance.MappingInfo(mappingInfos);
                     if (_mappingPersistance != null)
                     {
-                        _mappingPersistance.SetOpeningInfo(currentMappingInfoToSet);
+                        _mappingPersistance.SetMappingInfo(currentMappingInfoToSet);
                         _mappingPersistance.Serialize(false);
                     }
                     

@@ -67,7 +67,7 @@ namespace TelroFen.Revit.Extentions.MappingUtilities.Persistance
         }
 
         /// <summary>The mapping that Serialize stores.</summary>
-        public void SetOpeningInfo(MappingInfo info)
+        public void SetMappingInfo(MappingInfo info)
         {
             _info = info;
         }
