@@ -15,7 +15,6 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.Factories
         /// </summary>
         public FamilyReader Construct(Tuple<BrowseSettingsv2, FamiliesLibraryLocation, UIApplication> helper)
         {
-            BrowseSettingsv2 s = helper.Item1;
             FamiliesLibraryLocation l = helper.Item2;
 
             return new FamilyReader(

@@ -66,12 +66,12 @@ namespace TelroFen.Revit.SmartBrowserDock.UI.ViewModels
             {
                 var familyReader = _familyReaderFactory.Construct(new Tuple<BrowseSettings, UIApplication>(Settings.Model, uiApp));
 
-                // Passed by reference so the reader can report cancellation; the value is not read
-                // afterwards.
-                bool executeCanceled = false;
+                // Passed by reference so the reader can report whether the families changed; the
+                // value is not read afterwards.
+                bool changes = false;
 
                 familyReader.SynchriniseFamilies(
-                    ref executeCanceled,
+                    ref changes,
                     Settings.DeleteBackupsOnSynchronization,
                     false, true, true, true);
 
