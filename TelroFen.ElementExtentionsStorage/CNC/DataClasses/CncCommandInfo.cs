@@ -42,8 +42,7 @@ namespace TelroFen.ElementExtentions.StorageClasses.CNC.DataClasses
 
         #region [===  Public properties  ===] ====================================
 
-        public CncCommand
-            Command {
+        public CncCommand Command {
             get { return command; }
             set { command = value; OnPropertyChanged(); }
         }
