@@ -34,7 +34,7 @@ namespace TelroFen.Revit.Extentions.Common.Controls
             GenericButton1 = new Button { Name = "GenericButton1", AutoSize = true, Visible = false };
             CheckBoxInverseTreeDependence = new CheckBox { Name = "CheckBoxInverseTreeDependence", AutoSize = true, Visible = false, Checked = clashDependenceSessionVar };
             tableLayoutPanelButtons = new TableLayoutPanel { Name = "tableLayoutPanelButtons", Dock = DockStyle.Bottom, AutoSize = true, ColumnCount = 5, RowCount = 1 };
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < tableLayoutPanelButtons.ColumnCount; i++)
                 tableLayoutPanelButtons.ColumnStyles.Add(i == 3 ? new ColumnStyle(SizeType.Percent, 100F) : new ColumnStyle());
             tableLayoutPanelButtons.Controls.Add(GenericButton1, 0, 0);
             tableLayoutPanelButtons.Controls.Add(CheckBoxInverseTreeDependence, 1, 0);
